@@ -1,0 +1,10 @@
+namespace ElmeMex.CompanyInfo.Implementations
+{
+	public interface CompanyInfoImplementation
+	{
+		void Initialize();
+		void DisplayCustomerSupportPage();
+		void DisplayMoreGamesPage();
+		void DisplayCorporateInfo();
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+using ElmeMex.Rate.Settings;
+
+namespace ElmeMex.Rate.ManagerDelegate
+{
+	public interface RateManagerDeleagate
+	{
+		RateSettings GetSettings();
+		void PopupWillAppearBehaviour();
+		void PopupDidAppearBehaviour();
+		void PopupWillDisappearBehaviour();
+		void PopupDidDisappearBehaviour();
+		void ShowRatePopupBehaviour(Action rateBehaviour, Action cancelBehaviour);
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine (a host, not rebuilt): marks a static method that native code calls back.
+using System;
+
+namespace AOT
+{
+	[AttributeUsage(AttributeTargets.Method)]
+	public class MonoPInvokeCallbackAttribute : Attribute
+	{
+		public MonoPInvokeCallbackAttribute(Type type)
+		{
+		}
+	}
+}
