@@ -5,7 +5,7 @@ using System.Diagnostics;
 
 namespace ElmeMex.Newsfeed
 {
-	public abstract class NewsfeedManager : MonoBehaviour, ManagerDelegate.NewsfeedManagerDeleagate
+	public abstract class NewsfeedManager : MonoBehaviour, ManagerDelegate.NewsfeedManagerDelegate
 	{
 		private const bool LOGS_ARE_ENABLED = false;
 

@@ -6,7 +6,7 @@ using System.Diagnostics;
 
 namespace ElmeMex.Rate
 {
-	public abstract class RateManager : MonoBehaviour, ElmeMex.Rate.ManagerDelegate.RateManagerDeleagate
+	public abstract class RateManager : MonoBehaviour, ElmeMex.Rate.ManagerDelegate.RateManagerDelegate
 	{
 		protected const bool LOGS_ARE_ENABLED = false;
 
@@ -83,12 +83,12 @@ namespace ElmeMex.Rate
 		}
 
 		#region ManagerDelegate implementation
-		void ManagerDelegate.RateManagerDeleagate.PopupWillAppearBehaviour()
+		void ManagerDelegate.RateManagerDelegate.PopupWillAppearBehaviour()
 		{
 			isShowingPopup = true;
 		}
 		
-		void ManagerDelegate.RateManagerDeleagate.PopupDidAppearBehaviour()
+		void ManagerDelegate.RateManagerDelegate.PopupDidAppearBehaviour()
 		{
 			isShowingPopup = true;
 			numPopupsShownInCurrentVersion++;
@@ -97,17 +97,17 @@ namespace ElmeMex.Rate
 			OnPopupShown();
 		}
 		
-		void ManagerDelegate.RateManagerDeleagate.PopupWillDisappearBehaviour()
+		void ManagerDelegate.RateManagerDelegate.PopupWillDisappearBehaviour()
 		{
 		}
 		
-		void ManagerDelegate.RateManagerDeleagate.PopupDidDisappearBehaviour()
+		void ManagerDelegate.RateManagerDelegate.PopupDidDisappearBehaviour()
 		{
 			isShowingPopup = false;
 			OnPopupDismissed();
 		}
 		
-		void ManagerDelegate.RateManagerDeleagate.ShowRatePopupBehaviour(Action rateBehaviour, Action cancelBehaviour)
+		void ManagerDelegate.RateManagerDelegate.ShowRatePopupBehaviour(Action rateBehaviour, Action cancelBehaviour)
 		{
 			CustomRatePopupBehaviour(rateBehaviour, cancelBehaviour);
 		}

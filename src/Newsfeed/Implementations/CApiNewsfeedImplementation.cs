@@ -90,10 +90,10 @@ namespace ElmeMex.Newsfeed.Implementations
 		public static extern void mc_newsfeed_setNewsfeedUnreadMessagesCountChangedCallback(UnreadMessagesCountChangedDelegate callback);
 	#endregion
 
-		private static NewsfeedManagerDeleagate manager;
+		private static NewsfeedManagerDelegate manager;
 		private static CallbackEvents callbackEvents = new CallbackEvents();
 
-		public void StartNewsfeed(NewsfeedManagerDeleagate managerDelegate)
+		public void StartNewsfeed(NewsfeedManagerDelegate managerDelegate)
 		{
 			mc_connection_load_helper ();
 			manager = managerDelegate;

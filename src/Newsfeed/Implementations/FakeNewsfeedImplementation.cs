@@ -5,7 +5,7 @@ namespace ElmeMex.Newsfeed.Implementations
 {
 	public class FakeNewsfeedImplementation : MonoBehaviour, NewsfeedImplementation
 	{
-		public void StartNewsfeed(NewsfeedManagerDeleagate managerDelegate)
+		public void StartNewsfeed(NewsfeedManagerDelegate managerDelegate)
 		{
 		}
 		

@@ -4,7 +4,7 @@ namespace ElmeMex.Newsfeed.Implementations
 {
 	public interface NewsfeedImplementation
 	{
-		void StartNewsfeed(NewsfeedManagerDeleagate managerDelegate);
+		void StartNewsfeed(NewsfeedManagerDelegate managerDelegate);
 		bool ShowBoard();
 		bool ShowUrgentBoard();
 		void DismissBoard();

@@ -44,10 +44,10 @@ namespace ElmeMex.Rate.Implementations
 		public static extern bool mc_rate_requestIgnoreAppOnBackgroundOnce();
 	#endregion
 		
-		private static RateManagerDeleagate manager;
+		private static RateManagerDelegate manager;
 		private static CallbackEvents  callbackEvents = new CallbackEvents();
 		
-		void RateImplementation.StartWithDelegate(RateManagerDeleagate managerDelegate)
+		void RateImplementation.StartWithDelegate(RateManagerDelegate managerDelegate)
 		{
 			manager = managerDelegate;
 			

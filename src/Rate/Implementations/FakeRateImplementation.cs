@@ -5,7 +5,7 @@ namespace ElmeMex.Rate.Implementations
 {
 	public class FakeRateImplementation : MonoBehaviour, RateImplementation
 	{
-		void RateImplementation.StartWithDelegate(RateManagerDeleagate managerDelegate)
+		void RateImplementation.StartWithDelegate(RateManagerDelegate managerDelegate)
 		{
 		}
 		

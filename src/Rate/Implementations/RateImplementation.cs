@@ -4,7 +4,7 @@ namespace ElmeMex.Rate.Implementations
 {
 	public interface RateImplementation
 	{
-		void StartWithDelegate(RateManagerDeleagate managerDelegate);
+		void StartWithDelegate(RateManagerDelegate managerDelegate);
 		bool CanShowRatePopup();
 		bool ShowRatePopup();
 		bool ShowRatePopupWithId(string identifier);

@@ -3,7 +3,7 @@ using ElmeMex.Rate.Settings;
 
 namespace ElmeMex.Rate.ManagerDelegate
 {
-	public interface RateManagerDeleagate
+	public interface RateManagerDelegate
 	{
 		RateSettings GetSettings();
 		void PopupWillAppearBehaviour();

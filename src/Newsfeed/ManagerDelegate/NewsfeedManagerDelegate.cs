@@ -2,7 +2,7 @@ using ElmeMex.Newsfeed.Settings;
 
 namespace ElmeMex.Newsfeed.ManagerDelegate
 {
-	public interface NewsfeedManagerDeleagate
+	public interface NewsfeedManagerDelegate
 	{
 		NewsfeedSettings GetSettings();
 		void OnBoardWillAppear();
