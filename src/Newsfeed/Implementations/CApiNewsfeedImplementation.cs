@@ -123,7 +123,7 @@ namespace ElmeMex.Newsfeed.Implementations
 
 		private static bool UintToBool(uint inputVal)
 		{
-			return (!(inputVal == 0));
+			return inputVal != 0;
 		}
 
 		private static int UintToInt(uint inputVal)
@@ -151,26 +151,22 @@ namespace ElmeMex.Newsfeed.Implementations
 
 		public int GetUnreadMessagesCount()
 		{
-			int unreadMessages = UintToInt(mc_newsfeed_unreadMessagesCount());
-			return unreadMessages;
+			return UintToInt(mc_newsfeed_unreadMessagesCount());
 		}
 
 		public int GetUnreadUrgentMessagesCount()
 		{
-			int unreadUrgentMessages = UintToInt(mc_newsfeed_unreadUrgentMessagesCount ());
-			return unreadUrgentMessages;
+			return UintToInt(mc_newsfeed_unreadUrgentMessagesCount ());
 		}
 
 		public int GetMessagesCount()
 		{
-			int totalMessages = UintToInt(mc_newsfeed_messagesCount());
-			return totalMessages;
+			return UintToInt(mc_newsfeed_messagesCount());
 		}
 
 		public int GetMinimumSessionDuration()
 		{
-			int minimumSessionDuration = mc_newsfeed_minimumSessionDuration();
-			return minimumSessionDuration;
+			return mc_newsfeed_minimumSessionDuration();
 		}
 		
 		public void SetMinimumSessionDuration(int duration)
@@ -180,8 +176,7 @@ namespace ElmeMex.Newsfeed.Implementations
 
 		public int GetUrgentMessagesDelay()
 		{
-			int urgentMessagesDelay = mc_newsfeed_urgentMessagesDelay();
-			return urgentMessagesDelay;
+			return mc_newsfeed_urgentMessagesDelay();
 		}
 		
 		public void SetUrgentMessagesDelay(int duration)
@@ -206,14 +201,12 @@ namespace ElmeMex.Newsfeed.Implementations
 
 		public bool CanShowUrgentBoard()
 		{
-			bool canShowUrgents = UintToBool(mc_newsfeed_canShowUrgentBoard());
-			return canShowUrgents;
+			return UintToBool(mc_newsfeed_canShowUrgentBoard());
 		}
 
 		public bool IsRunning()
 		{
-			bool isRunning = UintToBool(mc_newsfeed_isRunning());
-			return isRunning;
+			return UintToBool(mc_newsfeed_isRunning());
 		}
 		
 		public void Reset()
@@ -225,7 +218,7 @@ namespace ElmeMex.Newsfeed.Implementations
 		private static void BoardWillAppearCallback()
 		{
 			#if !UNITY_EDITOR || MC_DEBUG
-				callbackEvents.AddEvent(new Action(manager.OnBoardWillAppear));
+				callbackEvents.AddEvent(manager.OnBoardWillAppear);
 			#endif
 		}
 
@@ -233,7 +226,7 @@ namespace ElmeMex.Newsfeed.Implementations
 		private static void BoardDidAppearCallback()
 		{
 			#if !UNITY_EDITOR || MC_DEBUG
-				callbackEvents.AddEvent(new Action(manager.OnBoardDidAppear));
+				callbackEvents.AddEvent(manager.OnBoardDidAppear);
 			#endif
 		}
 
@@ -241,7 +234,7 @@ namespace ElmeMex.Newsfeed.Implementations
 		private static void BoardWillDisappearCallback()
 		{
 			#if !UNITY_EDITOR || MC_DEBUG
-				callbackEvents.AddEvent(new Action(manager.OnBoardWillDisappear));
+				callbackEvents.AddEvent(manager.OnBoardWillDisappear);
 			#endif
 		}
 		
@@ -249,7 +242,7 @@ namespace ElmeMex.Newsfeed.Implementations
 		private static void BoardDidDisappearCallback()
 		{
 			#if !UNITY_EDITOR || MC_DEBUG
-				callbackEvents.AddEvent(new Action(manager.OnBoardDidDisappear));
+				callbackEvents.AddEvent(manager.OnBoardDidDisappear);
 			#endif
 		}
 

@@ -101,28 +101,28 @@ namespace ElmeMex.Rate.Implementations
 		private static void RateItPopupWillAppearCallback()
 		{
 			if(callbackEvents != null && manager != null)
-				callbackEvents.AddEvent(new Action(manager.PopupWillAppearBehaviour));
+				callbackEvents.AddEvent(manager.PopupWillAppearBehaviour);
 		}
 		
 		[AOT.MonoPInvokeCallback(typeof(RateItPopupFlowDelegate))]
 		private static void RateItPopupDidAppearCallback()
 		{
 			if(callbackEvents != null && manager != null)
-				callbackEvents.AddEvent(new Action(manager.PopupDidAppearBehaviour));
+				callbackEvents.AddEvent(manager.PopupDidAppearBehaviour);
 		}
 		
 		[AOT.MonoPInvokeCallback(typeof(RateItPopupFlowDelegate))]
 		private static void RatePopupWillDisappearCallback()
 		{
 			if(callbackEvents != null && manager != null)
-				callbackEvents.AddEvent(new Action(manager.PopupWillDisappearBehaviour));
+				callbackEvents.AddEvent(manager.PopupWillDisappearBehaviour);
 		}
 		
 		[AOT.MonoPInvokeCallback(typeof(RateItPopupFlowDelegate))]
 		private static void RateItPopupDidDisappearCallback()
 		{
 			if(callbackEvents != null && manager != null)
-				callbackEvents.AddEvent(new Action(manager.PopupDidDisappearBehaviour));
+				callbackEvents.AddEvent(manager.PopupDidDisappearBehaviour);
 		}
 		
 		[AOT.MonoPInvokeCallback(typeof(RateItPopupBehaviour))]
