@@ -71,7 +71,7 @@ namespace ElmeMex.Rate.Implementations
 				settings.Texts.OkButton, 
 				RateItPopupWillAppearCallback, 
 				RateItPopupDidAppearCallback, 
-				RatePopupWillDisappearCallback, 
+				RateItPopupWillDisappearCallback, 
 				RateItPopupDidDisappearCallback, 
 				showRatePopupBehaviour
 				);
@@ -112,7 +112,7 @@ namespace ElmeMex.Rate.Implementations
 		}
 		
 		[AOT.MonoPInvokeCallback(typeof(RateItPopupFlowDelegate))]
-		private static void RatePopupWillDisappearCallback()
+		private static void RateItPopupWillDisappearCallback()
 		{
 			if(callbackEvents != null && manager != null)
 				callbackEvents.AddEvent(manager.PopupWillDisappearBehaviour);
