@@ -1,4 +1,4 @@
-// The start: does the host's part (a GameObject, Awake, frames) and plays a game through each job of the plug-in.
+// Example game: does the host's part (a GameObject, Awake, frames) and plays through each feature of the plug-in.
 // dotnet run --project examples/Game -- rate|later   (the player's answer to the rate popup)
 using System;
 using ElmeMex.CompanyInfo.Implementations;
